@@ -361,7 +361,7 @@ namespace UnityEngine {
 					Vector3 q = other.transform.position;
 					float dx = (box.size.x + otherBox.size.x) / 2 - System.Math.Abs(p.x - q.x);
 					float dy = (box.size.y + otherBox.size.y) / 2 - System.Math.Abs(p.y - q.y);
-					if(dx < -1e-4f || dy < -1e-4f || (dx <= 0 && !contacts.Contains((go, other)))) continue;
+					if(dx < -1e-4f || dy < -1e-4f || ((dx <= 0 || dy <= 0) && !contacts.Contains((go, other)))) continue;
 					touching.Add((go, other));
 					if(dx > 0 && dy > 0) {
 						if(dx < dy) {
