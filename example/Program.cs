@@ -20,9 +20,7 @@ public static class Program {
 			} else if(w.Length == 2 && w[0] == "wait") {
 				Wait(Parse(w[1]));
 			} else if(w.Length == 1 && w[0] == "escape") {
-				Input.keys.Add(KeyCode.Escape);
-				Engine.Frame();
-				Input.keys.Remove(KeyCode.Escape);
+				Escape();
 			} else {
 				Console.WriteLine("commands: tap X Y, wait S, escape");
 				continue;
@@ -39,6 +37,13 @@ public static class Program {
 		Engine.Frame();
 		Input.Release();
 		Engine.Frame();
+	}
+
+	// Holds Escape for one frame.
+	public static void Escape () {
+		Input.keys.Add(KeyCode.Escape);
+		Engine.Frame();
+		Input.keys.Remove(KeyCode.Escape);
 	}
 
 	public static void Wait (float seconds) {
@@ -70,7 +75,7 @@ public static class Program {
 		return go;
 	}
 
-	// A label at screen pixel x, y whose collider, when it has a size, sits under that pixel.
+	// A label at x, y; one that is also a button sits at screen pixels, where its collider takes taps.
 	static GameObject Label (string name, float x, float y, int fontSize) {
 		GameObject go = Make(name, x, y);
 		go.AddComponent<GUIText>().fontSize = fontSize;

@@ -153,17 +153,13 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void EscapeAsksBeforeQuitting () {
-		Input.keys.Add(KeyCode.Escape);
-		Engine.Frame();
-		Input.keys.Clear();
+		Program.Escape();
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("label \"Are you sure you want to exit the game?\" at (640, 540)", GUI.drawn);
 		Program.Tap(640, 315);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Empty(GUI.drawn);
-		Input.keys.Add(KeyCode.Escape);
-		Engine.Frame();
-		Input.keys.Clear();
+		Program.Escape();
 		Program.Tap(640, 405);
 		Assert.True(Application.quit);
 	}
