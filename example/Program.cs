@@ -62,11 +62,20 @@ public static class Program {
 		}
 		foreach(string d in GUI.drawn) Console.WriteLine("gui: " + d);
 		foreach(button b in Engine.objects.Select(o => o.GetComponent<button>()).Where(b => b && CanTap(b))) {
-			Console.WriteLine("button: " + b.MethodToCall + " at " + b.transform.position);
+			Console.WriteLine("button: " + b.MethodToCall + " at " + Pixel(b.transform.position));
 		}
 		string rocks = string.Join(" ", Engine.objects.Where(o => o.activeSelf && o.GetComponent<ObstacleBehaviour>())
 			.Select(o => (o.tag == "life" ? "life " : "rock ") + o.transform.position.x.ToString("0.#", CultureInfo.InvariantCulture)));
 		Console.WriteLine(("player " + Engine.objects[0].transform.position + " SpeedRate " + PlayerBehaviour.SpeedRate.ToString(CultureInfo.InvariantCulture) + " " + rocks).TrimEnd());
+	}
+
+	// The screen pixel (y from the bottom, rounded) where the main camera shows world point p.
+	public static Vector3 Pixel (Vector3 p) {
+		Camera cam = Camera.main;
+		Vector3 c = cam.transform.position;
+		float x = ((p.x - c.x) / (cam.orthographicSize * cam.aspect) + 1) * Screen.width / 2;
+		float y = ((p.y - c.y) / cam.orthographicSize + 1) * Screen.height / 2;
+		return new Vector3((float) Math.Round(x), (float) Math.Round(y), 0);
 	}
 
 	static GameObject Make (string name, float x, float y) {
@@ -75,7 +84,7 @@ public static class Program {
 		return go;
 	}
 
-	// A label at x, y; one that is also a button sits at screen pixels, where its collider takes taps.
+	// A label at viewport x, y (0 to 1); one that is also a button sits in world units, where its collider takes taps.
 	static GameObject Label (string name, float x, float y, int fontSize) {
 		GameObject go = Make(name, x, y);
 		go.AddComponent<GUIText>().fontSize = fontSize;
@@ -126,7 +135,7 @@ public static class Program {
 		pb.difrate = 0.25f;
 		pb.SpeedRateEditor = 1;
 		pb.MudarCenario = true;
-		pb.numeroJointPos2 = 560;
+		pb.numeroJointPos2 = 3;
 		pb._SkyPositionDay = new Vector3(0, 3, 0);
 		pb._SkyPositionNoon = new Vector3(0, 1, 0);
 		pb.cameradia = new Color(0.5f, 0.8f, 1);
@@ -134,6 +143,8 @@ public static class Program {
 		pb.camerapordosol = new Color(1, 0.6f, 0.3f);
 		pb.lightNoon = new Color(1, 0.8f, 0.6f);
 		pb._MainCamera = Make("camera", 0, 0);
+		pb._MainCamera.tag = "MainCamera";
+		pb._MainCamera.transform.position = new Vector3(0, 0, -10);
 		pb._MainCamera.AddComponent<Camera>();
 		pb._SunLight = Make("sun", 0, 5);
 		pb._SunLight.AddComponent<Light>();
@@ -149,17 +160,17 @@ public static class Program {
 		Make("score", 0, 0).AddComponent<ScoreController>();
 
 		Label("title", 0.5f, 0.8f, 30).AddComponent<namebahaviour>();
-		Label("deaths", 640, 440, 40).AddComponent<deathcount>();
-		Label("scoreshow", 640, 680, 30).AddComponent<scoreShow>();
-		GameObject over = Label("gameoverscore", 640, 520, 20);
+		Label("deaths", 0.5f, 0.61f, 40).AddComponent<deathcount>();
+		Label("scoreshow", 0.5f, 0.94f, 30).AddComponent<scoreShow>();
+		GameObject over = Label("gameoverscore", 0, 2, 20);
 		over.AddComponent<gameOVerScore>();
-		Button(over, player, "Reset", 600, 60).OnLifeLoss = true;
-		Label("highscore", 640, 600, 20).AddComponent<highscoreshow>();
-		GameObject board = Label("leaderboard", 200, 150, 20);
+		Button(over, player, "Reset", 8, 0.8f).OnLifeLoss = true;
+		Label("highscore", 0.5f, 0.83f, 20).AddComponent<highscoreshow>();
+		GameObject board = Label("leaderboard", -6.8f, -3, 20);
 		board.AddComponent<leaderboardscript>();
-		Button(board, player, "OpenLeaderboard", 300, 80).OnLifeLoss = true;
-		Button(Make("achievements", 1080, 150), player, "OpenConquistas", 300, 80).OnLifeLoss = true;
-		GameOverController phrases = Label("phrase", 640, 640, 20).AddComponent<GameOverController>();
+		Button(board, player, "OpenLeaderboard", 4, 1.1f).OnLifeLoss = true;
+		Button(Make("achievements", 6.8f, -3), player, "OpenConquistas", 4, 1.1f).OnLifeLoss = true;
+		GameOverController phrases = Label("phrase", 0.5f, 0.89f, 20).AddComponent<GameOverController>();
 		phrases.RandomMIN = 1;
 		phrases.RandomMax = 7;
 		phrases.frase1 = "Ouch!";
@@ -170,11 +181,11 @@ public static class Program {
 		phrases.specialZero = "Not a single rock?";
 		phrases.specialHigh = "A new record!";
 
-		pb.sign = Make("sign", 640, 150);
-		Button(pb.sign, player, "StartGame", 400, 120).OnIngameFalse = true;
-		pb.muteButton = Make("mute", 1200, 660);
+		pb.sign = Make("sign", 0, -3);
+		Button(pb.sign, player, "StartGame", 5, 1.6f).OnIngameFalse = true;
+		pb.muteButton = Make("mute", 7.65f, 4);
 		pb.muteButton.AddComponent<Animator>();
-		button mute = Button(pb.muteButton, player, "Mute", 80, 80);
+		button mute = Button(pb.muteButton, player, "Mute", 1.1f, 1.1f);
 		mute.OnIngameFalse = true;
 		mute.OnInGame = true;
 

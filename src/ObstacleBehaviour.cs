@@ -8,11 +8,10 @@ public class ObstacleBehaviour : MonoBehaviour {
 	
 	void Update () {
 		
-		// killrocks is set on Reset, so every live obstacle disables itself and decrements
-		// rockAlive.
+		// killrocks is set on Reset, which zeroes rockAlive, so every live obstacle just disables itself.
 		if(PlayerBehaviour.killrocks){
 			gameObject.SetActive(false);
-			PlayerBehaviour.rockAlive -= 1;
+			return;
 		}
 		
 		if(isLife == true){

@@ -21,14 +21,15 @@ public class button : MonoBehaviour {
 			Debug.Log("need collider");
 			return;
 		}
+		// The press in world space, at the depth of the collider's bounds.
+		Vector3 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		mouse.z = collider.bounds.center.z;
 		if(!PlayerBehaviour.inGame && OnIngameFalse == true){
 			// GetMouseButton is true every frame while held, so the message is broadcast
 			// repeatedly during one press.
 			if(Input.GetMouseButton(0)){
 				
-				// Compares screen-pixel mouse coordinates against world-space bounds, so the
-				// collider must sit where both spaces line up.
-				if(collider.bounds.Contains(Input.mousePosition)){
+				if(collider.bounds.Contains(mouse)){
 					
 					target.BroadcastMessage(MethodToCall);
 				}
@@ -37,7 +38,7 @@ public class button : MonoBehaviour {
 		if(PlayerBehaviour.inGame && OnInGame == true){
 			if(Input.GetMouseButton(0)){
 				
-				if(collider.bounds.Contains(Input.mousePosition)){
+				if(collider.bounds.Contains(mouse)){
 					
 					target.BroadcastMessage(MethodToCall);
 				}
@@ -46,7 +47,7 @@ public class button : MonoBehaviour {
 		if(PlayerBehaviour.lifeLoss && OnLifeLoss == true){
 			if(Input.GetMouseButton(0)){
 				
-				if(collider.bounds.Contains(Input.mousePosition)){
+				if(collider.bounds.Contains(mouse)){
 					
 					target.BroadcastMessage(MethodToCall);
 				}
@@ -55,7 +56,7 @@ public class button : MonoBehaviour {
 		if(!PlayerBehaviour.lifeLoss && OnLifeLossFalse == true){
 			if(Input.GetMouseButton(0)){
 				
-				if(collider.bounds.Contains(Input.mousePosition)){
+				if(collider.bounds.Contains(mouse)){
 					
 					target.BroadcastMessage(MethodToCall);
 				}

@@ -127,7 +127,25 @@ namespace UnityEngine {
 		public int fontSize;
 		public Font font = new Font();
 	}
-	public class Camera : Behaviour { public float aspect; public Color backgroundColor; }
+	public class Camera : Behaviour {
+		public float aspect, orthographicSize = 5;
+		public Color backgroundColor;
+
+		// The first enabled camera tagged MainCamera.
+		public static Camera main {
+			get {
+				foreach(GameObject go in Engine.objects) {
+					if(go.activeSelf && go.tag == "MainCamera" && go.camera && go.camera.enabled) return go.camera;
+				}
+				return null;
+			}
+		}
+		// Orthographic: screen pixel p (y from the bottom) at p.z in front of the camera.
+		public Vector3 ScreenToWorldPoint (Vector3 p) {
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (p.x * 2 / Screen.width - 1) * orthographicSize * aspect, c.y + (p.y * 2 / Screen.height - 1) * orthographicSize, c.z + p.z);
+		}
+	}
 	public class Light : Behaviour { public float intensity; public Color color; }
 	public class SpriteRenderer : Behaviour { }
 	public class Animator : Behaviour {

@@ -32,7 +32,7 @@ public abstract class GameTest {
 
 	// Taps the centre of the button that calls method.
 	protected static void Tap (string method) {
-		Vector3 c = Engine.objects.First(o => o.GetComponent<button>() && o.GetComponent<button>().MethodToCall == method).transform.position;
+		Vector3 c = Program.Pixel(Engine.objects.First(o => o.GetComponent<button>() && o.GetComponent<button>().MethodToCall == method).transform.position);
 		Program.Tap(c.x, c.y);
 	}
 

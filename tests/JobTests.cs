@@ -21,12 +21,12 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void StartButtonStartsARun () {
-		Tap("StartGame");
+		Program.Tap(640, 144);
 		Assert.True(PlayerBehaviour.inGame);
 		Assert.Equal("Score: 0", Text("scoreshow"));
 		Assert.False(player.sign.activeSelf);
 		Assert.True(player.rockSpawner.activeSelf && player.lifespawner.activeSelf);
-		Assert.Equal(660, player.muteButton.transform.position.y);
+		Assert.Equal(4, player.muteButton.transform.position.y);
 	}
 
 	[Fact]
