@@ -18,9 +18,7 @@ public class GameOverController : MonoBehaviour {
 	void Start () {
 
 		guiText.text = string.Empty;
-		var CorrectSize = guiText.fontSize;
-		var NormalizeSize = Screen.width * CorrectSize / 640;
-		guiText.fontSize = (int) NormalizeSize;
+		guiText.fontSize = Screen.width * guiText.fontSize / 640;
 }
 
 	void OnGUI () {

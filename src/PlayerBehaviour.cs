@@ -108,11 +108,10 @@ public class PlayerBehaviour : MonoBehaviour {
 		// Forces a 1.7 aspect so layout matches on all screens.
 		_MainCamera.camera.aspect = 1.7f;
 		
-		float CorrectSize = skin.button.fontSize;
 		// Skin fonts scale against a 1280-pixel reference; 24 at 640 wide becomes 12.
-		float NORMALIZESIZE = Screen.width * CorrectSize/1280;
-		skin.button.fontSize = (int) NORMALIZESIZE;
-		skin.label.fontSize = (int) NORMALIZESIZE;
+		int normalizedSize = Screen.width * skin.button.fontSize / 1280;
+		skin.button.fontSize = normalizedSize;
+		skin.label.fontSize = normalizedSize;
 		
 		btJointPos1 = muteButton.transform.position;
 		// btJointPos1 is the in-run mute position, btJointPos2 the game-over position with y set

@@ -8,12 +8,9 @@ public class deathcount : MonoBehaviour {
 
         guiText.text = System.String.Empty;
         
-        double a = guiText.fontSize;
         // Scales the font set in the scene by screen width against a 1280-pixel reference, e.g.
         // size 40 at 640 wide becomes 20.
-        double b = Screen.width * a / 1280;
-        
-        guiText.fontSize = (int)b;
+        guiText.fontSize = Screen.width * guiText.fontSize / 1280;
 
         // Seeds the stored count so the first session shows zero.
         if (!PlayerPrefs.HasKey("deathcount"))

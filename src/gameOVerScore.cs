@@ -5,11 +5,9 @@ public class gameOVerScore : MonoBehaviour {
 	void Start () {
 
 		guiText.text = string.Empty;
-		var CorrectSize = guiText.fontSize;
 		// Scales the authored size to a 640-pixel-wide reference; for example size 20 at 1280 wide
 		// becomes 40.
-		var NormalizeSize = Screen.width * CorrectSize / 640;
-		guiText.fontSize = (int) NormalizeSize;
+		guiText.fontSize = Screen.width * guiText.fontSize / 640;
 		
 	}
 	

@@ -5,11 +5,9 @@ public class highscoreshow : MonoBehaviour {
 	void Start () {
 
 		guiText.text = string.Empty;
-		var CorrectSize = guiText.fontSize;
 		// Font size scales with screen width against a 640-pixel reference, so 30 at 320 wide
 		// becomes 15.
-		var NormalizeSize = Screen.width * CorrectSize / 640;
-		guiText.fontSize = (int) NormalizeSize;
+		guiText.fontSize = Screen.width * guiText.fontSize / 640;
 		
 	}
 	

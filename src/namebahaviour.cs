@@ -3,9 +3,7 @@ using UnityEngine;
 public class namebahaviour : MonoBehaviour {
 
 	void Start () {
-		var CorrectSize = guiText.fontSize;
-		var NormalizeSize = Screen.width * CorrectSize / 640;
-		guiText.fontSize = (int) NormalizeSize;
+		guiText.fontSize = Screen.width * guiText.fontSize / 640;
 		
 		guiText.text = "Run! Capivara! Run!";
 		Vector2 pos = transform.position;

@@ -5,9 +5,7 @@ public class scoreShow : MonoBehaviour {
 	void Start () {
 
 		guiText.font.material.color = Color.white;
-		var CorrectSize = guiText.fontSize;
-		var NormalizeSize = Screen.width * CorrectSize / 640;
-		guiText.fontSize = (int) NormalizeSize;
+		guiText.fontSize = Screen.width * guiText.fontSize / 640;
 		
 	}
 	
