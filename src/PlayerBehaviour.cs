@@ -72,13 +72,12 @@ public class PlayerBehaviour : MonoBehaviour {
 	private bool firstplay;
 	
 	/// <summary>
-	/// i2 to i5 are one-shot latches reset by Reset: i2 editor ad warning, i3 interstitial roll, i4
-	/// run start, i5 game over.
+	/// One-shot latches, 0 until their step has run; Reset sets them back to 0.
 	/// </summary>
-	private int i2;
-	private int i3;
-	private int i4;
-	private int i5;
+	private int adWarned;
+	private int interstitialRolled;
+	private int runStarted;
+	private int gameOverDone;
 	
 	public GameObject leaderboard;
 	public GameObject achievements;
@@ -93,7 +92,7 @@ public class PlayerBehaviour : MonoBehaviour {
 	public static int pontosPlayer;
 	
 	public GUISkin skin;
-	int count = 0;
+	int exitDialog = 0;
 	
 	public static int rockAlive;
 	
@@ -151,10 +150,10 @@ public class PlayerBehaviour : MonoBehaviour {
 		InterestialDisplayed = 0;
 		pontosPlayer = 0;
 		
-		i2 = 0;
-		i3 = 0;
-		i4 = 0;
-		i5 = 0;
+		adWarned = 0;
+		interstitialRolled = 0;
+		runStarted = 0;
+		gameOverDone = 0;
 		diflevel = 1;
 		
 		GoogleMobileAdsPlugin.CreateBannerView("YOUR_ADMOB_BANNER_AD_UNIT_ID",GoogleMobileAdsPlugin.AdSize.SmartBanner,false);
@@ -182,7 +181,7 @@ public class PlayerBehaviour : MonoBehaviour {
 		if( Input.GetKey( KeyCode.Escape ) ) {
 			// Escape freezes time and opens the exit dialog; "No" restores timeScale 1.
 			Time.timeScale = 0;
-			count = 1;
+			exitDialog = 1;
 		}
 		
 		if (inGame) {
@@ -204,9 +203,9 @@ public class PlayerBehaviour : MonoBehaviour {
 					click = true;
 				}
 				
-				// Runs once per run; without i4 the repeating difficulty invoke would be
+				// Runs once per run; without runStarted the repeating difficulty invoke would be
 				// registered every frame.
-				if(i4 == 0){
+				if(runStarted == 0){
 					
 	if(isDifEnabled == true && diflevel < maxdiflevel){InvokeRepeating("DifficultyIncrease",diftime,diftime);}
 					
@@ -216,11 +215,11 @@ public class PlayerBehaviour : MonoBehaviour {
 				if(isLifeEnabled == true){
 					lifespawner.SetActive(true);
 				}
-					i4 = i4 + 1;
+					runStarted = runStarted + 1;
 				}
 			}
-			// i5 makes the game-over steps, including the death count, run once per death.
-			if(lifeLoss == true && i5 == 0){
+			// gameOverDone makes the game-over steps, including the death count, run once per death.
+			if(lifeLoss == true && gameOverDone == 0){
 				// Stops the DifficultyIncrease repetition so speed restarts from startspeedrate
 				// next run.
 				CancelInvoke();
@@ -230,7 +229,7 @@ public class PlayerBehaviour : MonoBehaviour {
 					lifespawner.SetActive(false);
 				}
 				SpeedRate = startspeedrate;
-				i5 = i5 + 1;
+				gameOverDone = gameOverDone + 1;
 				Over();
 				
 			}
@@ -275,7 +274,7 @@ public class PlayerBehaviour : MonoBehaviour {
 		Advertisement();
 	}
 	void OnGUI(){
-		if(count == 1){
+		if(exitDialog == 1){
 		GUI.skin = skin;
 		GUI.Box(new Rect(0,0,Screen.width,Screen.height),string.Empty);
 		GUI.Label(new Rect(Screen.width*1/4,Screen.height*1/6,Screen.width*2/4,Screen.height*1/6),"Are you sure you want to exit the game?");
@@ -283,7 +282,7 @@ public class PlayerBehaviour : MonoBehaviour {
 			Application.Quit();
 		}
 		if(GUI.Button(new Rect(Screen.width/4,Screen.height*4/8,Screen.width/2,Screen.height/8),"No")){
-			count = 0;
+			exitDialog = 0;
 			Time.timeScale = 1;
 		}
 	}
@@ -331,10 +330,9 @@ public class PlayerBehaviour : MonoBehaviour {
 				// death.
 				if(lifeLoss == true && ScoreController.Score > 0){
 					GoogleMobileAdsPlugin.ShowBannerView();
-					if(i3 == 0){
-						int RANDOM = Random.Range(1,101);
+					if(interstitialRolled == 0){
 						// Range(1,101) yields 1 to 100, so 45 or more gives a 56 in 100 chance.
-						if(RANDOM >= 45){GoogleMobileAdsPlugin.ShowInterstitial();
+						if(Random.Range(1,101) >= 45){GoogleMobileAdsPlugin.ShowInterstitial();
 						InterestialDisplayed += 1;
 						// The interstitial is recreated and requested again after showing so the
 						// next death can show one.
@@ -347,7 +345,7 @@ public class PlayerBehaviour : MonoBehaviour {
 								}
 						}
 						
-						i3 = i3 + 1;
+						interstitialRolled = interstitialRolled + 1;
 					}
 				}
 				else{
@@ -358,9 +356,9 @@ public class PlayerBehaviour : MonoBehaviour {
 				GoogleMobileAdsPlugin.HideBannerView();
 			}
 		}
-		else if(i2 == 0){
+		else if(adWarned == 0){
 			Debug.LogWarning("Ad not activated on this plataform!");
-			i2 = i2 + 1;
+			adWarned = adWarned + 1;
 		}
 	}
 	
@@ -429,10 +427,10 @@ public class PlayerBehaviour : MonoBehaviour {
 		diflevel = 1;
 		rockAlive = 0;
 		pontosPlayer = 0;
-		i2 = 0;
-		i3 = 0;
-		i4 = 0;
-		i5 = 0;
+		adWarned = 0;
+		interstitialRolled = 0;
+		runStarted = 0;
+		gameOverDone = 0;
 		ScoreController.iscore = 0;
 		Vector3 pos = transform.position;
 		pos.x = spawnX;

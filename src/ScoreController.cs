@@ -6,7 +6,7 @@ public class ScoreController : MonoBehaviour {
 	public static int highScore;
 	public static bool NewHighScorenotification;
 	/// <summary>
-	/// One-shot latch for the game-over check, reset by PlayerBehaviour.Reset like i2 to i5.
+	/// One-shot latch for the game-over check, reset with PlayerBehaviour's latches by its Reset.
 	/// </summary>
 	public static int iscore;
 
